@@ -8,6 +8,8 @@ public class AdManagerSceneScript : MonoBehaviour {
 		AdMobAndroid.createBanner ("YOUR_ADMOB_BANNER_UNIT_ID", AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter);
 		AdBuddizBinding.SetAndroidPublisherKey ("YOUR_ADBUDDIZ_PUBLISHER_KEY");
 		AdBuddizBinding.CacheAds ();
+		// Fills TextHandler.chars before any text sprite is made.
+		ScriptableObject.CreateInstance<TextHandler>();
 
 	}
 	// Use this for initialization

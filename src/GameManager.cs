@@ -273,6 +273,9 @@ public class GameManager : MonoBehaviour
 			// Checkpoint for score: a lost life resets score to this value.
 			scoreAtLevelStart = score;
 			
+			int	levelNumber = int.Parse( Application.loadedLevelName.Substring( Application.loadedLevelName.Length - 2 ) );
+			AchievementManager.UnlockAchievement( "Level " + AchievementCreator.levelNames[ levelNumber - 1 ] + " Completed" );
+			
 			if( Application.loadedLevelName == "Level 14" )
 				BonusLives.AddBonusLives();
 			

@@ -13,17 +13,20 @@ public class MainMenuButtonsScript : TouchTextScript {
 		base.OnButtonUp(collider);
 		
 		
-		// Collider names must match exactly. Only Quit acts here, removing the AdMob banner before
-		// quitting.
+		// Collider names must match exactly. Quit removes the AdMob banner before quitting.
 		switch (collider.name)
 		{
 		case "Start":
+			// The next scene in build order is the section select.
+			Application.LoadLevel(Application.loadedLevel + 1);
 			break;
 		case "Options":
+			gameObject.AddComponent<OptionsMenu>();
 			break;
 		case "Hi-Scores":
 			break;
 		case "Achievements":
+			gameObject.AddComponent<AchievementDisplay>();
 			break;
 		case "Instructions":
 			break;

@@ -12,6 +12,7 @@ public class MusicTrack : MonoBehaviour {
 		{
 			manager = this;//create singleton
 			audioSource = GetComponent<AudioSource>();
+			audioSource.volume = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
 		}
 		else if(manager != this)//destroy other instances
 		{

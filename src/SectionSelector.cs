@@ -76,7 +76,11 @@ public class SectionSelector : MonoBehaviour {
 		}
 		if(progressLevel > 1)
 		{
-			GUILayout.Button(beginnerThumb, GUILayout.Width(110));
+			if(GUILayout.Button(beginnerThumb, GUILayout.Width(110)))
+			{
+				PlayerPrefs.SetString("StartLevel", "Level 21");
+				StartCoroutine(StartAdvanced());
+			}
 		} else {
 			GUILayout.Box(thumbLocked, GUILayout.Width(110));
 		}

@@ -7,11 +7,11 @@ using System;
 public class TextHandler : ScriptableObject {
 	
 	public static Color textColour = Color.white;
-	public static UnityEngine.Object[] chars;
+	public static Sprite[] chars;
 	public TextHandler () {}
 
 	void Awake() {
-		chars = Resources.LoadAll("Sprites");
+		chars = Resources.LoadAll<Sprite>("Sprites");
 	}
 	
 	// Use this for initialization
