@@ -77,6 +77,7 @@ public class Program
 				break;
 			case "create-achievements":
 				AchievementCreator.CreateAchievements();
+				Engine.Wait(135);
 				break;
 			default:
 				Console.WriteLine("commands: wait S | key NAME [S] | click KEY [N] | slide N VALUE | touch NAME | hit NAME [SPEED] [by NAME] | push NAME VX VY | create-achievements | quit");

@@ -90,7 +90,8 @@ public static class Engine {
 
 	// Everything gone (prefabs and kept objects too), time, input, prefs, assets and scenes cleared.
 	public static void Reset() {
-		foreach (var g in all) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
+		// Ended as at quit: live behaviours get OnDisable and OnDestroy (their event handlers go).
+		foreach (var g in all.ToArray()) if (g.transform.p is null) Kill(g);
 		all.Clear(); doomed.Clear(); invokes.Clear(); routines.Clear(); deferred.Clear(); holds.Clear();
 		building = frame = mouseFrames = 0;
 		load = null;
