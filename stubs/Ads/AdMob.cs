@@ -5,15 +5,15 @@ public enum AdMobAndroidAd { phone320x50, tablet300x250, tablet468x60, tablet728
 public enum AdMobAdPlacement { TopLeft, TopCenter, TopRight, Centered, BottomLeft, BottomCenter, BottomRight }
 
 public static class AdMobAndroid {
-	// Plain state for the host. noFill: interstitial requests fail.
+	// Plain state for the host.
 	public static string publisherId, bannerUnitId, interstitialUnitId;
-	public static bool bannerCreated, bannerHidden, interstitialReady, noFill;
+	public static bool bannerCreated, bannerHidden, interstitialReady;
 	public static AdMobAndroidAd bannerType;
 	public static AdMobAdPlacement bannerPlacement;
 	public static int refreshes, interstitialsShown;
 
 	public static void Reset() {
-		publisherId = bannerUnitId = interstitialUnitId = null; bannerCreated = bannerHidden = interstitialReady = noFill = false;
+		publisherId = bannerUnitId = interstitialUnitId = null; bannerCreated = bannerHidden = interstitialReady = false;
 		bannerType = AdMobAndroidAd.phone320x50; bannerPlacement = AdMobAdPlacement.TopLeft; refreshes = interstitialsShown = 0;
 	}
 
@@ -27,11 +27,9 @@ public static class AdMobAndroid {
 
 	public static void requestInterstital(string adUnitId) {
 		interstitialUnitId = adUnitId;
-		if (noFill) { interstitialReady = false; AdMobAndroidManager.FailedToReceive("No fill"); return; }
 		interstitialReady = true;
 		AdMobAndroidManager.Received();
 	}
-	public static bool isInterstitalReady() { return interstitialReady; }
 	public static void displayInterstital() {
 		if (!interstitialReady) return;
 		interstitialReady = false; interstitialsShown++;
@@ -44,5 +42,4 @@ public static class AdMobAndroidManager {
 	public static event Action<string> interstitialFailedToReceiveAdEvent;
 	internal static void Received() { if (interstitialReceivedAdEvent != null) interstitialReceivedAdEvent(); }
 	internal static void Dismissing() { if (interstitialDismissingScreenEvent != null) interstitialDismissingScreenEvent(); }
-	internal static void FailedToReceive(string error) { if (interstitialFailedToReceiveAdEvent != null) interstitialFailedToReceiveAdEvent(error); }
 }

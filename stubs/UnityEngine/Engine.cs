@@ -202,7 +202,6 @@ public static class Input {
 	internal static bool mouse;
 	public static Vector3 mousePosition { get; internal set; }
 	public static bool GetKey(KeyCode key) { return now.Contains(key); }
-	public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !prev.Contains(key); }
 	public static bool GetKeyUp(KeyCode key) { return prev.Contains(key) && !now.Contains(key); }
 	public static float GetAxis(string axis) { return axis == "Jump" && GetKey(KeyCode.Space) ? 1 : 0; }
 	public static bool GetMouseButton(int button) { return button == 0 && mouse; }

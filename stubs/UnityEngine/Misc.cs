@@ -15,8 +15,6 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); }
-		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save() { }
 	}
 
@@ -51,19 +49,17 @@ namespace UnityEngine {
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 
 	// No network I/O: done at once, with an error and a blank texture.
-	public class WWW : IDisposable {
+	public class WWW {
 		public string url, error = "no network", text = "";
 		public bool isDone = true;
 		public Texture2D texture;
 		public WWW(string url) { this.url = url; texture = new Texture2D(32, 32) { name = url }; }
-		public void Dispose() { }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+	public enum KeyCode { None = 0, Escape = 27, Space = 32, RightArrow = 275 }
 	public enum TextAlignment { Left, Center, Right }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }

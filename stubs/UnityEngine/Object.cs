@@ -32,7 +32,7 @@ public class Object {
 	public static Object Instantiate(Object o) { return Copy(o, null, Quaternion.identity); }
 	public static Object Instantiate(Object o, Vector3 position, Quaternion rotation) { return Copy(o, position, rotation); }
 
-	// Deep copy of the hierarchy; references into it are pointed at the copy's counterparts.
+	// Deep copy of the hierarchy; the components' fields are copied as they are.
 	static Object Copy(Object o, Vector3? pos, Quaternion rot) {
 		GameObject src = o as GameObject ?? (o as Component)?.go;
 		if (src is null) return (Object)o.MemberwiseClone();
@@ -41,7 +41,7 @@ public class Object {
 		root.name = src.name + "(Clone)";
 		root.transform.position = pos ?? src.transform.position;
 		if (pos != null) root.transform.rotation = rot;
-		foreach (var kv in map) if (kv.Key is Component c) CopyFields(c, kv.Value, map);
+		foreach (var kv in map) if (kv.Key is Component c) CopyFields(c, kv.Value);
 		foreach (var mb in root.GetComponentsInChildren<MonoBehaviour>(true)) Engine.Wake(mb);
 		return o is GameObject ? root : map[o];
 	}
@@ -64,18 +64,10 @@ public class Object {
 		return g;
 	}
 
-	static void CopyFields(object s, object d, Dictionary<Object, Object> map) {
+	static void CopyFields(object s, object d) {
 		for (Type t = s.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Transform); t = t.BaseType)
-			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				object v = f.GetValue(s);
-				if (v is Object r && map.TryGetValue(r, out var n)) v = n;
-				else if (v is Object[] a && a.Any(x => x is not null && map.ContainsKey(x))) {
-					var b = (Object[])a.Clone();
-					for (int i = 0; i < b.Length; i++) if (b[i] is not null && map.TryGetValue(b[i], out var m)) b[i] = m;
-					v = b;
-				}
-				f.SetValue(d, v);
-			}
+			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				f.SetValue(d, f.GetValue(s));
 	}
 }
 
@@ -187,7 +179,6 @@ public class MonoBehaviour : Behaviour {
 	public void CancelInvoke(string methodName) {
 		foreach (var c in Engine.invokes) if (c.mb == this && (methodName == null || c.name == methodName)) c.dead = true;
 	}
-	public bool IsInvoking(string methodName) { return Engine.invokes.Exists(c => !c.dead && c.mb == this && c.name == methodName); }
 
 	public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine, null); }
 	public Coroutine StartCoroutine(string methodName) { return Run(Engine.Send(this, methodName) as IEnumerator, methodName); }
