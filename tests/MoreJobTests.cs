@@ -17,6 +17,9 @@ public class MoreJobTests
 		Game.Run("click Okay");
 		Assert.Equal(GameStateManager.GameStates.MainMenu, GameStateManager.state);
 		Assert.Equal(0.7f, PlayerPrefs.GetFloat("SFXVolume"));
+		// Cancel puts the saved volume back on the music
+		Game.Run("touch Options", "slide 1 0.9", "click Cancel");
+		Assert.Equal(0.2f, music.volume);
 		// a restart keeps the prefs: the new music reads them
 		Object.Destroy(music.gameObject);
 		Application.LoadLevel(0);

@@ -71,9 +71,12 @@ public static class Engine {
 		foreach (var c in routines.ToArray()) if (!c.done && c.Ready) c.Next();
 		routines.RemoveAll(c => c.done);
 		Starts();
-		GUIHost.BeginFrame();
-		Message("OnGUI");
-		GUIHost.EndFrame();
+		// OnGUI runs for the input event (clicks and slides act there), then again as the repaint that Drawn keeps.
+		for (int pass = 0; pass < 2; pass++) {
+			GUIHost.BeginFrame();
+			Message("OnGUI");
+			GUIHost.EndFrame();
+		}
 		Destroys();
 		if (load != null) { Load(); Destroys(); }
 	}
