@@ -55,6 +55,7 @@ public class Program
 				string key = Number(rest, out num);
 				Engine.Click(key, float.IsNaN(num) ? 1 : (int)num);
 				break;
+				break;
 			case "slide":
 				Engine.Slide(int.Parse(w[1]), F(w[2]));
 				break;
@@ -89,6 +90,7 @@ public class Program
 			Console.WriteLine("error: " + e.Message);
 		}
 		Engine.Step();
+		if (w[0] == "click" && !Engine.Clicked) Console.WriteLine("error: no button " + rest + " drawn");
 		Print();
 		return !Engine.Quitting;
 	}
@@ -104,10 +106,10 @@ public class Program
 		return s;
 	}
 
-	// The GameObjects the scenes made and all under them, active or not (the stand-in lists no scene objects).
+	// The live scene objects, active or not.
 	public static IEnumerable<GameObject> Objects()
 	{
-		return Scenes.Made.Where(g => g).SelectMany(g => g.GetComponentsInChildren<Transform>(true)).Select(t => t.gameObject).Distinct();
+		return Engine.SceneObjects();
 	}
 
 	// The object named so, an active one first.
@@ -132,11 +134,15 @@ public class Program
 		Engine.Step();
 	}
 
-	// As the physics engine reports a meeting: triggers when NAME's collider is one, else collisions both ways.
+	// As the physics engine reports a meeting: triggers when NAME's collider is one, else collisions both ways;
+	// none when a collider is off or an object inactive.
 	static void Hit(GameObject target, GameObject other, float speed)
 	{
 		Collider2D tc = target.GetComponent<Collider2D>();
 		Collider2D oc = other.GetComponent<Collider2D>();
+		foreach (GameObject go in new[] { target, other })
+			if (!go.activeInHierarchy || go.GetComponent<Collider2D>() && !go.GetComponent<Collider2D>().enabled)
+				throw new InvalidOperationException("no contact: " + go.name.Trim() + (go.activeInHierarchy ? "'s collider is off" : " is inactive"));
 		if (tc && tc.isTrigger)
 		{
 			target.SendMessage("OnTriggerEnter2D", oc);

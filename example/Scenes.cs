@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class Scenes
 {
-	// The objects made here (commands find objects among them and their children) and the number of scenes built.
+	// The objects made here (the names line lists them) and the number of scenes built.
 	public static readonly List<GameObject> Made = new List<GameObject>();
 	public static int Loads;
 

@@ -28,7 +28,7 @@ public static class Engine {
 	static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 	// Every GameObject in the scene (not prefab assets, not destroyed), in creation order.
-	internal static List<GameObject> SceneObjects() { return all.Where(g => !g.destroyed && !g.transform.root.go.prefab).ToList(); }
+	public static List<GameObject> SceneObjects() { return all.Where(g => !g.destroyed && !g.transform.root.go.prefab).ToList(); }
 
 	// A GameObject kept out of the scene as an asset; what is added or parented under it is part of it.
 	public static GameObject Prefab(string name) { return new GameObject(name) { prefab = true }; }
@@ -89,6 +89,8 @@ public static class Engine {
 	// The mouse button 0 is down at screenPoint on the next frame and released on the one after.
 	public static void Touch(Vector2 screenPoint) { Input.mousePosition = screenPoint; mouseFrames = 1; }
 	public static void Click(string key, int nth = 1) { GUIHost.Click(key, nth); }
+	// Whether a button took the last Click.
+	public static bool Clicked { get { return GUIHost.clicked; } }
 	public static void Slide(int nth, float value) { GUIHost.Slide(nth, value); }
 
 	// Everything gone (prefabs and kept objects too), time, input, prefs, assets and scenes cleared.

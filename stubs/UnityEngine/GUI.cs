@@ -41,12 +41,13 @@ namespace UnityEngine {
 		static List<string> lines = new List<string>();
 		internal static IList<string> Drawn = lines.AsReadOnly();
 		static string clickKey;
+		internal static bool clicked;
 		static int clickNth, clickSeen, slideNth, slideSeen;
 		static float slideValue;
 
 		internal static void BeginFrame() { lines = new List<string>(); clickSeen = slideSeen = 0; }
 		internal static void EndFrame() { Drawn = lines.AsReadOnly(); clickKey = null; slideNth = 0; }
-		internal static void Click(string key, int nth) { clickKey = key; clickNth = nth; }
+		internal static void Click(string key, int nth) { clickKey = key; clickNth = nth; clicked = false; }
 		internal static void Slide(int nth, float value) { slideNth = nth; slideValue = value; }
 		internal static void Reset() {
 			BeginFrame(); EndFrame();
@@ -62,7 +63,8 @@ namespace UnityEngine {
 		internal static void Add(string kind, string key) { lines.Add(kind + ": " + key); }
 		internal static bool Button(string key) {
 			Add("Button", key);
-			return key == clickKey && ++clickSeen == clickNth;
+			if (key != clickKey || ++clickSeen != clickNth) return false;
+			return clicked = true;
 		}
 		internal static float Slider(float value) {
 			if (++slideSeen == slideNth) value = slideValue;
