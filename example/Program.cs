@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using com.shephertz.app42.paas.sdk.csharp;
 
 public class Program
 {
@@ -11,10 +12,15 @@ public class Program
 
 	static void Main(string[] args)
 	{
+		// The device's prefs and the server's store, kept between starts in the current directory.
+		Engine.PrefsFile = "playerprefs.json";
+		ServiceAPI.storeFile = "app42store.json";
 		Start(args.Length > 0 ? args[0] : null);
 		string line;
 		while (!Engine.Quitting && (line = Console.ReadLine()) != null)
 			if (!Run(line)) break;
+		// As Unity does when the application quits.
+		PlayerPrefs.Save();
 	}
 
 	// Installs the scenes, loads scene 0 (or builds the debug scene named), runs a second and prints.

@@ -17,4 +17,26 @@ public class BootTests
 		Assert.NotNull(AchievementManager.allAchievements);
 		Assert.True(Game.Drawn("Button: Login"));
 	}
+
+	[Fact]
+	public void ASecondStartKeepsThePrefsAndTheStore()
+	{
+		string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
+		try
+		{
+			Game.Boot(folder: folder);
+			string guest = GameManager.userID;
+			Game.Define("Gem Collector");
+			Game.Run("touch Options", "slide 1 0.2", "click Okay");
+			Game.Boot(folder: folder);
+			Assert.Equal(guest, GameManager.userID);
+			Assert.Single(ServiceAPI.users);
+			Assert.Equal(0.2f, MusicTrack.audioSource.volume);
+			Assert.Single(AchievementManager.allAchievements);
+		}
+		finally
+		{
+			System.IO.Directory.Delete(folder, true);
+		}
+	}
 }

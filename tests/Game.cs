@@ -9,8 +9,9 @@ using Xunit;
 
 static class Game
 {
-	// Boots from scene 0 (or the debug scene named) to where the start program hands over.
-	public static void Boot(string scene = null)
+	// Boots from scene 0 (or the debug scene named) to where the start program hands over; with a folder,
+	// the prefs and the service's store are kept in files there.
+	public static void Boot(string scene = null, string folder = null)
 	{
 		Engine.Reset();
 		FB.Reset();
@@ -27,6 +28,11 @@ static class Game
 		App42Helper.permissions = new List<object>();
 		GameStateManager.state = GameStateManager.GameStates.Loading;
 		TextHandler.textColour = Color.white;
+		if (folder != null)
+		{
+			Engine.PrefsFile = System.IO.Path.Combine(folder, "prefs.json");
+			ServiceAPI.storeFile = System.IO.Path.Combine(folder, "store.json");
+		}
 		Program.Start(scene);
 	}
 

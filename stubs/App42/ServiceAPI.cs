@@ -1,6 +1,9 @@
-// Stand-in for the App42 cloud SDK for C#: ServiceAPI, App42CallBack, App42Exception, with every service's data kept in memory.
+// Stand-in for the App42 cloud SDK for C#: ServiceAPI, App42CallBack, App42Exception, with every service's data kept in memory
+// (and in the host's store file when it names one).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using com.shephertz.app42.paas.sdk.csharp.user;
 using com.shephertz.app42.paas.sdk.csharp.game;
 using com.shephertz.app42.paas.sdk.csharp.social;
@@ -30,7 +33,30 @@ namespace com.shephertz.app42.paas.sdk.csharp {
 
 		public static void Reset() {
 			offline = false; users.Clear(); passwords.Clear(); boards.Clear(); facebookLinks.Clear(); achievements.Clear(); earned.Clear();
+			file = null;
 		}
+
+		// The host's store file, read when named and written after each request, as a server keeps its data; none keeps it in memory only.
+		static string file;
+		public static string storeFile {
+			get { return file; }
+			set {
+				file = value;
+				if (!File.Exists(file)) return;
+				Store s = JsonSerializer.Deserialize<Store>(File.ReadAllText(file), json);
+				Fill(users, s.users); Fill(passwords, s.passwords); Fill(boards, s.boards); Fill(facebookLinks, s.facebookLinks); Fill(earned, s.earned);
+				achievements.Clear(); achievements.AddRange(s.achievements);
+			}
+		}
+		class Store {
+			public Dictionary<string, User> users;
+			public Dictionary<string, string> passwords, facebookLinks;
+			public Dictionary<string, List<Game.Score>> boards;
+			public List<Achievement> achievements;
+			public Dictionary<string, List<Achievement>> earned;
+		}
+		static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
+		static void Fill<T>(Dictionary<string, T> to, Dictionary<string, T> from) { to.Clear(); foreach (var kv in from) to[kv.Key] = kv.Value; }
 
 		public ServiceAPI(string apiKey, string secretKey) { }
 		public UserService BuildUserService() { return new UserService(); }
@@ -44,6 +70,7 @@ namespace com.shephertz.app42.paas.sdk.csharp {
 			try {
 				if (offline) throw new App42Exception("Could not connect to the App42 server.", 0);
 				response = request();
+				if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(new Store { users = users, passwords = passwords, facebookLinks = facebookLinks, boards = boards, achievements = achievements, earned = earned }, json));
 			} catch (App42Exception e) {
 				if (callBack != null) callBack.OnException(e); else Console.WriteLine("App42: " + e.Message);
 				return;

@@ -14,6 +14,8 @@ public static class Engine {
 	public static Dictionary<string, Object> Assets = new Dictionary<string, Object>();
 	public static bool Quitting;
 	public static IList<string> Drawn { get { return GUIHost.Drawn; } }
+	// The file PlayerPrefs keeps, read when named; none (as after Reset) keeps them in memory only.
+	public static string PrefsFile { get { return PlayerPrefs.file; } set { PlayerPrefs.Read(value); } }
 
 	internal class Call { public MonoBehaviour mb; public string name; public float due, rate; public bool dead; }
 	internal static List<GameObject> all = new List<GameObject>();
@@ -93,7 +95,7 @@ public static class Engine {
 	public static bool Clicked { get { return GUIHost.clicked; } }
 	public static void Slide(int nth, float value) { GUIHost.Slide(nth, value); }
 
-	// Everything gone (prefabs and kept objects too), time, input, prefs, assets and scenes cleared.
+	// Everything gone (prefabs and kept objects too), time, input, prefs (and their file), assets and scenes cleared.
 	public static void Reset() {
 		// Ended as at quit: live behaviours get OnDisable and OnDestroy (their event handlers go).
 		foreach (var g in all.ToArray()) if (g.transform.p is null) Kill(g);

@@ -1,12 +1,27 @@
 // Stand-in for Unity's engine API (UnityEngine): prefs, resources, logging, WWW, enums and attributes.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine {
-	// Kept for the process; Save writes nothing.
+	// Kept in memory, and in the host's Engine.PrefsFile when it names one: read then, written by Save.
 	public static class PlayerPrefs {
 		static Dictionary<string, object> prefs = new Dictionary<string, object>();
-		internal static void Reset() { prefs.Clear(); }
+		internal static string file;
+		internal static void Reset() { prefs.Clear(); file = null; }
+		// Each type in its own map, so an int and a float come back as they were set.
+		class Saved { public Dictionary<string, int> ints { get; set; } public Dictionary<string, float> floats { get; set; } public Dictionary<string, string> strings { get; set; } }
+		static Dictionary<string, T> Of<T>() { return prefs.Where(p => p.Value is T).ToDictionary(p => p.Key, p => (T)p.Value); }
+		internal static void Read(string path) {
+			file = path;
+			if (path == null || !File.Exists(path)) return;
+			Saved s = JsonSerializer.Deserialize<Saved>(File.ReadAllText(path));
+			foreach (var p in s.ints) prefs[p.Key] = p.Value;
+			foreach (var p in s.floats) prefs[p.Key] = p.Value;
+			foreach (var p in s.strings) prefs[p.Key] = p.Value;
+		}
 		static T Get<T>(string key, T defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
@@ -15,7 +30,9 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void Save() { }
+		public static void Save() {
+			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(new Saved { ints = Of<int>(), floats = Of<float>(), strings = Of<string>() }));
+		}
 	}
 
 	// What the host put in Engine.Assets, else a blank placeholder named by its path.
