@@ -61,7 +61,6 @@ public class Program
 				string key = Number(rest, out num);
 				Engine.Click(key, float.IsNaN(num) ? 1 : (int)num);
 				break;
-				break;
 			case "slide":
 				Engine.Slide(int.Parse(w[1]), F(w[2]));
 				break;
