@@ -123,6 +123,7 @@ public static class Scenes
 			s.skin = GUIHandler.pobbleSkin;
 			s.beginnerThumb = Resources.Load<Texture2D>("Beginner");
 			s.intermmediateThumb = Resources.Load<Texture2D>("Intermediate");
+			s.advancedThumb = Resources.Load<Texture2D>("Advanced");
 			s.thumbLocked = Resources.Load<Texture2D>("Locked");
 			break;
 		}

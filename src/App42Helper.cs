@@ -23,6 +23,7 @@ public class App42Helper : MonoBehaviour
 	public static AchievementService achievementService;
 	public static App42Helper instance;
 	public static string guestUserName;
+	public static string guestPassword;
 
 	public static List<object> permissions = new List<object>();
 	
@@ -36,6 +37,8 @@ public class App42Helper : MonoBehaviour
 			// The guest name is saved in PlayerPrefs, so later runs authenticate as the same guest
 			// account instead of making a new one.
 			guestUserName = PlayerPrefs.GetString("guestUserName", string.Empty);
+			// Guests made before the password was kept used their name as the password.
+			guestPassword = PlayerPrefs.GetString("guestPassword", guestUserName);
 			
 			// no guest name, create one
 			if(guestUserName == string.Empty)
@@ -43,7 +46,10 @@ public class App42Helper : MonoBehaviour
 				// The current UTC time as an OLE Automation date, written out as a number, becomes
 				// the guest name.
 				guestUserName = System.DateTime.UtcNow.ToOADate().ToString();
+				// The name is seen by others on the boards, so the password is a random one kept beside it.
+				guestPassword = System.Guid.NewGuid().ToString("N");
 				PlayerPrefs.SetString("guestUserName", guestUserName);
+				PlayerPrefs.SetString("guestPassword", guestPassword);
 				PlayerPrefs.Save();
 			}
 			print("Guest Username "+guestUserName);
@@ -68,8 +74,7 @@ public class App42Helper : MonoBehaviour
 
 	public void AuthenticateGuest()
 	{
-		// The guest name serves as both user name and password.
-		userService.Authenticate(guestUserName, guestUserName, new UserCallBack());	
+		userService.Authenticate(guestUserName, guestPassword, new UserCallBack());	
 	}
 	
 	public static bool HasPermission(string queryPermission)
@@ -188,6 +193,7 @@ public class App42Helper : MonoBehaviour
 		}
 		public void OnException (System.Exception ex)
 		{	
+			DebugManager.AddString(ex.Message);
 		}
 	}	
 	
@@ -247,9 +253,9 @@ public class App42Helper : MonoBehaviour
 				break;
 			case 2002://Authentication Fail Code
 				DebugManager.AddString("Create new user");
-				// On a failed login, creates the guest with the same name and password. A
+				// On a failed login, creates the guest with the kept name and password. A
 				// successful create comes back through OnSuccess and sets userID.
-				userService.CreateUser(guestUserName, guestUserName, guestUserName + "@guest.example", new UserCallBack());
+				userService.CreateUser(guestUserName, guestPassword, guestUserName + "@guest.example", new UserCallBack());
 				break;				
 			default:
 				DebugManager.AddString("Error Code: " + appEx.GetAppErrorCode());

@@ -8,6 +8,8 @@ public class BlocksScript : MonoBehaviour
 
     private GlobalVars globalVars;
     private System.Collections.Generic.List<AudioSource> gemParticlesAudioSources;
+    // Destroy waits for the frame's end, so a second contact in the same step must not explode again.
+    private bool exploded;
 
     // Use this for initialization
 	void Start () 
@@ -63,6 +65,9 @@ public class BlocksScript : MonoBehaviour
 	
 	void Explode()
 	{
+        if (exploded)
+            return;
+        exploded = true;
         if (tag == "Gem")
         {
             GameManager.instance.DoScore(transform.position, score, false);

@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
 		// I've added the right arrow here as a debug thing to skip a level
 		if( GameStateManager.state == GameStateManager.GameStates.Playing )
 		{
-			if( Input.GetKey( KeyCode.RightArrow ) )
+			if( Input.GetKeyDown( KeyCode.RightArrow ) )
 			{
 				touchSkipped = true;
 				levelWasCompleted = true;
@@ -344,8 +344,7 @@ public class GameManager : MonoBehaviour
 			gameObject.AddComponent<SectionCompleteScript>();
 			break;
 		case "Level 20":
-			instance.gameObject.SetActive( false );
-			Application.LoadLevel("GameComplete");
+			gameObject.AddComponent<SectionCompleteScript>();
 			break;
 		case "Level 30":
 			instance.gameObject.SetActive( false );
@@ -513,6 +512,8 @@ public class GameManager : MonoBehaviour
 		DeactivatePoolItems( globalVars.score250s );
 		DeactivatePoolItems( globalVars.score500s );
 		DeactivatePoolItems( globalVars.score1000s );
+		DeactivatePoolItems( globalVars.score2500s );
+		DeactivatePoolItems( globalVars.score5000s );
 		
 		DeactivatePoolItems( globalVars.Perfects );
 	}

@@ -83,6 +83,8 @@ public class OptionsMenu : MonoBehaviour {
 	
 	void CloseMenu() {
 		GameStateManager.state = cachedState;
+		// The live music goes back to the saved volume, which Okay has just set.
+		if(MusicTrack.audioSource) MusicTrack.audioSource.volume = PlayerPrefs.GetFloat("MusicVolume", 0.5f);
 		// Removes only this component, not its GameObject.
 		Destroy(this);
 	}

@@ -6,6 +6,7 @@ public class SectionSelector : MonoBehaviour {
 	public GUISkin skin;
 	public Texture beginnerThumb;
 	public Texture intermmediateThumb;
+	public Texture advancedThumb;
 	public Texture thumbLocked;
 	/// <summary>
 	/// 0 unlocks beginner only, 1 also unlocks intermediate, and 2 also unlocks advanced.
@@ -17,7 +18,7 @@ public class SectionSelector : MonoBehaviour {
 		progressLevel = PlayerPrefs.GetInt("progressLevel", 0);
 
         // if the player earned achievements for these level's, they are eligable for the next level, regardless of whether they hit the next tier...
-	    if (AchievementManager.GetEarnedAchievement("Level Eight Completed") != null)
+	    if (progressLevel < 1 && AchievementManager.GetEarnedAchievement("Level Eight Completed") != null)
 	        progressLevel = 1;
 
         // This check runs second, so earning both achievements gives 2.
@@ -76,7 +77,7 @@ public class SectionSelector : MonoBehaviour {
 		}
 		if(progressLevel > 1)
 		{
-			if(GUILayout.Button(beginnerThumb, GUILayout.Width(110)))
+			if(GUILayout.Button(advancedThumb, GUILayout.Width(110)))
 			{
 				PlayerPrefs.SetString("StartLevel", "Level 21");
 				StartCoroutine(StartAdvanced());

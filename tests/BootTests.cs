@@ -13,6 +13,7 @@ public class BootTests
 		Assert.Equal(GameStateManager.GameStates.MainMenu, GameStateManager.state);
 		Assert.True(AdMobAndroid.bannerCreated && AdBuddizBinding.IsReadyToShowAd());
 		Assert.True(ServiceAPI.users.ContainsKey(guest));
+		Assert.NotEqual(guest, ServiceAPI.passwords[guest]);
 		Assert.Equal(guest, GameManager.userID);
 		Assert.NotNull(AchievementManager.allAchievements);
 		Assert.True(Game.Drawn("Button: Login"));

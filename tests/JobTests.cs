@@ -62,10 +62,16 @@ public class JobTests
 		AchievementManager.UnlockAchievement("Level Eight Completed");
 		Game.Run("touch Start", "wait 0.1");
 		Assert.Equal(1, Locked());
+		// a saved progress of 2 is not lowered by the level eight achievement
+		PlayerPrefs.SetInt("progressLevel", 2);
+		Game.Run("key Escape", "wait 0.1", "touch Start", "wait 0.1");
+		Assert.Equal(0, Locked());
+		PlayerPrefs.SetInt("progressLevel", 0);
 		AchievementManager.UnlockAchievement("Level Eighteen Completed");
 		new ServiceAPI("", "").BuildScoreBoardService().SaveUserScore("Beginner Leaderboard", GameManager.userID + "-Guest", 700, null);
 		Game.Run("key Escape", "wait 0.1", "touch Start", "wait 0.1");
 		Assert.Equal(0, Locked());
+		Assert.True(Game.Drawn("Button: Advanced"));
 		Game.Run("click Intermediate", "wait 1");
 		Assert.Equal(700, GameManager.BeginnerScoreToAdd);
 		Assert.Equal("Level 11", Application.loadedLevelName);

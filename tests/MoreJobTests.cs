@@ -20,6 +20,8 @@ public class MoreJobTests
 		// Cancel puts the saved volume back on the music
 		Game.Run("touch Options", "slide 1 0.9", "click Cancel");
 		Assert.Equal(0.2f, music.volume);
+		Game.Run("touch Options", "slide 1 0.9", "key Escape");
+		Assert.Equal(0.2f, music.volume);
 		// a restart keeps the prefs: the new music reads them
 		Object.Destroy(music.gameObject);
 		Application.LoadLevel(0);
@@ -82,6 +84,10 @@ public class MoreJobTests
 	public void TouchTextsTintScaleAndAct()
 	{
 		Game.Play("Level 20");
+		Game.Run("touch Next", "wait 1");
+		Assert.Equal("Level 20", Application.loadedLevelName);
+		Assert.Contains(Engine.Drawn, l => l.Contains("all the intermediate levels"));
+		Game.Play("Level 30");
 		GameObject next = Game.Find("Next");
 		SpriteRenderer letter = next.transform.GetChild(0).GetComponent<SpriteRenderer>();
 		Press(next);

@@ -73,6 +73,8 @@ public static class Engine {
 		foreach (var c in routines.ToArray()) if (!c.done && c.Ready) c.Next();
 		routines.RemoveAll(c => c.done);
 		Starts();
+		// What Update destroyed is gone before the GUI, as before rendering in Unity.
+		Destroys();
 		// OnGUI runs for the input event (clicks and slides act there), then again as the repaint that Drawn keeps.
 		for (int pass = 0; pass < 2; pass++) {
 			GUIHost.BeginFrame();
@@ -209,6 +211,7 @@ public static class Input {
 	internal static bool mouse;
 	public static Vector3 mousePosition { get; internal set; }
 	public static bool GetKey(KeyCode key) { return now.Contains(key); }
+	public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !prev.Contains(key); }
 	public static bool GetKeyUp(KeyCode key) { return prev.Contains(key) && !now.Contains(key); }
 	public static float GetAxis(string axis) { return axis == "Jump" && GetKey(KeyCode.Space) ? 1 : 0; }
 	public static bool GetMouseButton(int button) { return button == 0 && mouse; }
