@@ -341,8 +341,6 @@ public class GameManager : MonoBehaviour
 		switch( Application.loadedLevelName )
 		{
 		case "Level 10":
-			gameObject.AddComponent<SectionCompleteScript>();
-			break;
 		case "Level 20":
 			gameObject.AddComponent<SectionCompleteScript>();
 			break;
