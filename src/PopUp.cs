@@ -33,7 +33,7 @@ public class PopUp : MonoBehaviour {
 	}
 
 	public static PopUp Show(GameObject gameObject, Vector2 location, float timeOut, string guiStyleName) {
-		PopUp popUp = gameObject.AddComponent<PopUp>() as PopUp;
+		PopUp popUp = gameObject.AddComponent<PopUp>();
 		popUp.style = GUIHandler.pobbleSkin.GetStyle(guiStyleName);
 		popUp.timeOut = timeOut;
 		popUp.location = location;

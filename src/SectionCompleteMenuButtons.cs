@@ -11,16 +11,16 @@ public class SectionCompleteMenuButtons : TouchTextScript
 
 	void OnEnable()
 	{
-		AdMobAndroidManager.interstitialReceivedAdEvent += new System.Action(interstitialReceivedAdEvent);
-		AdMobAndroidManager.interstitialDismissingScreenEvent += new System.Action(interstitialDismissingScreenEvent);
-		AdMobAndroidManager.interstitialFailedToReceiveAdEvent += new System.Action<string>(interstitialFailedToReceiveAdEvent);
+		AdMobAndroidManager.interstitialReceivedAdEvent += interstitialReceivedAdEvent;
+		AdMobAndroidManager.interstitialDismissingScreenEvent += interstitialDismissingScreenEvent;
+		AdMobAndroidManager.interstitialFailedToReceiveAdEvent += interstitialFailedToReceiveAdEvent;
 	}
 
 	void OnDisable()
 	{
-		AdMobAndroidManager.interstitialDismissingScreenEvent -= new System.Action(interstitialDismissingScreenEvent);
-		AdMobAndroidManager.interstitialFailedToReceiveAdEvent -= new System.Action<string>(interstitialFailedToReceiveAdEvent);
-		AdMobAndroidManager.interstitialReceivedAdEvent -= new System.Action(interstitialReceivedAdEvent);
+		AdMobAndroidManager.interstitialDismissingScreenEvent -= interstitialDismissingScreenEvent;
+		AdMobAndroidManager.interstitialFailedToReceiveAdEvent -= interstitialFailedToReceiveAdEvent;
+		AdMobAndroidManager.interstitialReceivedAdEvent -= interstitialReceivedAdEvent;
 	}
 	public override void OnButtonUp (Collider collider)
 	{

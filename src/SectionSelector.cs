@@ -96,7 +96,7 @@ public class SectionSelector : MonoBehaviour {
 	private IEnumerator StartBeginner() {
 		GetScoreCallBack callBack = new GetScoreCallBack ();
 		// The user key is userID, a dash, then userName, for example 42 and p give "42-p".
-		App42Helper.scoreBoardService.GetHighestScoreByUser("Beginner Leaderboard", GameManager.userID + "-" + GameManager.userName, (com.shephertz.app42.paas.sdk.csharp.App42CallBack)callBack);
+		App42Helper.scoreBoardService.GetHighestScoreByUser("Beginner Leaderboard", GameManager.userID + "-" + GameManager.userName, callBack);
 		// Polls once per frame until either callback sets responseReceived; failure leaves the
 		// score at 0.
 		while(!callBack.responseReceived)
@@ -109,7 +109,7 @@ public class SectionSelector : MonoBehaviour {
 	
 	private IEnumerator StartIntermediate() {
 		GetScoreCallBack callBack = new GetScoreCallBack ();
-		App42Helper.scoreBoardService.GetHighestScoreByUser("Beginner Leaderboard", GameManager.userID + "-" + GameManager.userName, (com.shephertz.app42.paas.sdk.csharp.App42CallBack)callBack);
+		App42Helper.scoreBoardService.GetHighestScoreByUser("Beginner Leaderboard", GameManager.userID + "-" + GameManager.userName, callBack);
 		while(!callBack.responseReceived)
 			yield return 0;
 		print("Got beginner score: " + callBack.score);
@@ -118,7 +118,7 @@ public class SectionSelector : MonoBehaviour {
 		// Requests run one after another, and the callback is replaced only after the previous
 		// reply, so each fetch has its own flags.
 		callBack = new GetScoreCallBack ();
-		App42Helper.scoreBoardService.GetHighestScoreByUser("Intermediate Leaderboard", GameManager.userID + "-" + GameManager.userName, (com.shephertz.app42.paas.sdk.csharp.App42CallBack)callBack);
+		App42Helper.scoreBoardService.GetHighestScoreByUser("Intermediate Leaderboard", GameManager.userID + "-" + GameManager.userName, callBack);
 		while(!callBack.responseReceived)
 			yield return 0;
 		print("Got intermediate score: " + callBack.score);
@@ -128,21 +128,21 @@ public class SectionSelector : MonoBehaviour {
 	
 	private IEnumerator StartAdvanced() {
 		GetScoreCallBack callBack = new GetScoreCallBack ();
-		App42Helper.scoreBoardService.GetHighestScoreByUser("Beginner Leaderboard", GameManager.userID + "-" + GameManager.userName, (com.shephertz.app42.paas.sdk.csharp.App42CallBack)callBack);
+		App42Helper.scoreBoardService.GetHighestScoreByUser("Beginner Leaderboard", GameManager.userID + "-" + GameManager.userName, callBack);
 		while(!callBack.responseReceived)
 			yield return 0;
 		print("Got beginner score: " + callBack.score);
 		GameManager.BeginnerScoreToAdd = callBack.score;
 		
 		callBack = new GetScoreCallBack ();
-		App42Helper.scoreBoardService.GetHighestScoreByUser("Intermediate Leaderboard", GameManager.userID + "-" + GameManager.userName, (com.shephertz.app42.paas.sdk.csharp.App42CallBack)callBack);
+		App42Helper.scoreBoardService.GetHighestScoreByUser("Intermediate Leaderboard", GameManager.userID + "-" + GameManager.userName, callBack);
 		while(!callBack.responseReceived)
 			yield return 0;
 		print("Got intermediate score: " + callBack.score);
 		GameManager.IntermediateScoreToAdd = callBack.score;
 		
 		callBack = new GetScoreCallBack ();
-		App42Helper.scoreBoardService.GetHighestScoreByUser("Advanced Leaderboard", GameManager.userID + "-" + GameManager.userName, (com.shephertz.app42.paas.sdk.csharp.App42CallBack)callBack);
+		App42Helper.scoreBoardService.GetHighestScoreByUser("Advanced Leaderboard", GameManager.userID + "-" + GameManager.userName, callBack);
 		while(!callBack.responseReceived)
 			yield return 0;
 		print("Got advanced score: " + callBack.score);
