@@ -33,7 +33,7 @@ public class TextHandler : ScriptableObject {
 		// characters.
 		parentSprite.name = text;
 		
-		TextSpriteData textSpriteData = parentSprite.AddComponent<TextSpriteData>() as TextSpriteData;
+		TextSpriteData textSpriteData = parentSprite.AddComponent<TextSpriteData>();
 		
 		float width = 0;
 		int count = 0;
@@ -85,11 +85,11 @@ public class TextHandler : ScriptableObject {
 	}
 	
 	static Sprite getSprite(char chr) {
-		int newChar = (int)chr;
+		int newChar = chr;
 		// The character code plus 73 indexes the loaded Sprites, e.g. 'A' (65) gives 138, so it
 		// depends on the order LoadAll returns.
 		newChar+=73;				
-		Sprite s = (Sprite)chars[newChar];
+		Sprite s = chars[newChar];
 		return s;
 	}
 	
@@ -139,10 +139,10 @@ public class TextHandler : ScriptableObject {
 		for(int n = 1; n < textSprite.transform.childCount; n++) {
 			
 			Transform prev = textSprite.transform.GetChild(n-1);
-			Transform textSprite2 = textSprite.transform.GetChild(n);
+			Transform charSprite = textSprite.transform.GetChild(n);
 			
-			textSprite2.position = prev.position;
-			textSprite2.transform.Translate ( new Vector3( prev.GetComponent<SpriteRenderer>().sprite.rect.width / 100.0f * textSprite.transform.localScale.x, 0, 0) );
+			charSprite.position = prev.position;
+			charSprite.Translate ( new Vector3( prev.GetComponent<SpriteRenderer>().sprite.rect.width / 100.0f * textSprite.transform.localScale.x, 0, 0) );
 		}
 	}
 
