@@ -129,7 +129,7 @@ public class AchievementDisplay : MonoBehaviour
 	#region Inner Classes
 	public class GetAchievementsCallBack : App42CallBack 
 	{
-		public bool callBack = false;
+		public bool received = false;
 		
 		/// <summary>
 		/// Keyed by name, so rows appear in name order. SortedList.Add throws on a duplicate name.
@@ -145,19 +145,19 @@ public class AchievementDisplay : MonoBehaviour
 				achievements.Add(ach.name, ach);
 			}
 			// Set only after the list is filled, so OnGUI never lists a partial result.
-			callBack = true;
+			received = true;
 		}
 		
 		public void OnException(Exception e)
 		{
 			// Null is how OnGUI tells a failure from an empty success.
 			achievements = null;
-			callBack = true;
+			received = true;
 		}
 		
 		public bool responseReceived()
 		{
-			return callBack;
+			return received;
 		}
 	}
 	#endregion
