@@ -14,7 +14,7 @@ public class BonusLives : MonoBehaviour {
 	public static void AddBonusLives() {
 		GameManager.instance.lives += 5;
 		// Adds five lives but caps the total at ten, e.g. 7 becomes 12, then 10.
-		GameManager.instance.lives = Mathf.Min(10, GameManager.instance.lives);
+		GameManager.instance.lives = Mathf.Min(GameManager.MAX_LIVES, GameManager.instance.lives);
 		
 		// One instance is created on first use and reused. Reactivating a hidden one restarts
 		// FadeOut through OnEnable; one still showing keeps its current fade.
