@@ -4,7 +4,7 @@ using com.shephertz.app42.paas.sdk.csharp;
 using Xunit;
 using S = GameStateManager.GameStates;
 
-public class JobTests
+public class GameFlowTests
 {
 	static int Locked() { return Engine.Drawn.Count(l => l == "Box: Locked"); }
 

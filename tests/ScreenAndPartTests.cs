@@ -4,7 +4,7 @@ using UnityEngine;
 using com.shephertz.app42.paas.sdk.csharp;
 using Xunit;
 
-public class MoreJobTests
+public class ScreenAndPartTests
 {
 	[Fact]
 	public void OptionsSetMusicLiveSaveOnOkayAndApplyAtBoot()
