@@ -57,6 +57,7 @@ public class TestAch : MonoBehaviour {
 			AchievementBanner banner = AchievementManager.instance.gameObject.AddComponent("AchievementBanner") as AchievementBanner;
 			banner.achName = "Test achievement" + Time.time.ToString();
 			banner.icon = AchievementManager.BlueGem;
+			banner.ShowBanner();
 		}
 		if( GUILayout.Button("Show Popup") ) {
 			PopUp.ShowCenteredX(gameObject, 100, 5, "error_saving_score");

@@ -139,7 +139,7 @@ public class ScreenAndPartTests
 	{
 		Game.Boot("TestAch");
 		Game.Run("click Show Banner", "click Show Popup", "click Log In");
-		Assert.StartsWith("Test achievement", Game.Find("Services").GetComponent<AchievementBanner>().achName);
+		Assert.Contains(Engine.Drawn, line => line.StartsWith("Label: Test achievement"));
 		Assert.True(Game.Drawn("Label: error_saving_score") && FB.IsLoggedIn);
 		Game.Run("click Post to Facebook", "click Post Story");
 		Assert.Single(FB.feedPosts);
